@@ -20,9 +20,8 @@ public class SelectTrain : MonoBehaviour
 
     private void Start()
     {
-        // randBGM is picked but not used; the track name below is built with a fixed suffix.
         int randBGM = UnityEngine.Random.Range(1, 4);//随机背景音
-        App.MgrAudio.Play("sohappy_loop"+1, true, 1f, 1f);
+        App.MgrAudio.Play("sohappy_loop"+randBGM, true, 1f, 1f);
 
         //绑定火车选择事件 
         UIEventListener.Get(blueTrain).onClick += go =>
