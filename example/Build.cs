@@ -137,7 +137,7 @@ public static class Build
     {
         SelectMap select = With<SelectMap>("SelectMap");
         GameObject Map(int n) => Button("Map" + n, n * 4);
-        GameObject Part(GameObject map, string name) { GameObject go = Sprite(name, map.transform); go.AddComponent<Animator>(); return go; }
+        GameObject Part(GameObject map, string name) { GameObject go = Sprite(name, map.transform); go.AddComponent<Animator>().enabled = false; return go; }
         GameObject Lock(GameObject map) => Sprite("MapLock", map.transform);
         GameObject m1 = Map(1), m2 = Map(2), m3 = Map(3), m4 = Map(4);
         select.mapOne = new MapOne { map = m1, fruit_1 = Part(m1, "Fruit1"), fruit_2 = Part(m1, "Fruit2") };
