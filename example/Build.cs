@@ -55,7 +55,7 @@ public static class Build
         train.COMofMiddle = Obj("COM", train.trainBodyMiddle.transform, 0, -0.5f);
         train.COMofRear = Obj("COM", train.trainBodyRear.transform, 0, -0.5f);
         for (int i = 1; i <= 6; i++)
-            Obj("Monstertransform_0" + i, (i <= 3 ? train.trainBodyMiddle : train.trainBodyRear).transform, (i - 1) % 3 * 0.9f - 0.9f, 1).AddComponent<MonsterOnTrain>();
+            Obj("Monstertransform_0" + i, (i <= 3 ? train.trainBodyMiddle : train.trainBodyRear).transform, 0.9f - (i - 1) % 3 * 0.9f, 1).AddComponent<MonsterOnTrain>();
         Obj("MiddleCenter", train.trainBodyMiddle.transform);
         Obj("RearCenter", train.trainBodyRear.transform);
         Trigger("Bed", train.trainBodyMiddle.transform, 0, -0.8f, "TrainBoxBed");
