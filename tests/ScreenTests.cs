@@ -217,7 +217,6 @@ public class ScreenTests : GameTest
     public void FreeLevelLeavesTheTrainDriving()
     {
         TrainMove train = Level(free: true);
-        Enter(train.Wheels[1], Find("Terrain"));
         Run(3.2f);
         Assert.Equal(TrainMove.TrainControl.PlayerControl, train._trainControl);
         Assert.False(train.stopMove);

@@ -5,13 +5,7 @@ public class TrainTests : GameTest
 {
     TrainMove train;
 
-    TrainMove Landed()
-    {
-        train = Level();
-        Enter(train.Wheels[1], Find("Terrain"));
-        Run(0.04f);
-        return train;
-    }
+    TrainMove Landed() => train = Level();
 
     float Speed => train.trainBodyHead.rigidbody2D.velocity.x;
     void SetSpeed(float x)
