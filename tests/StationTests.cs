@@ -45,6 +45,9 @@ public class StationTests : GameTest
         food.exitCollider = new[] { Build.Trigger("ExitCollider") };
         StationManage station = Station(train, StationManage.StationKind.Food);
         station._foodStation = food;
+        // The buttons' NGUI events, as the scene wires them to the station.
+        UIEventListener.Get(food.leftButton).onClick += go => food.LeftButtonOnClick();
+        UIEventListener.Get(food.rightButton).onPress += (go, down) => { if (down) food.RightButtonOnPress(); else food.RightButtonOffPress(); };
         Run(0.04f);
         Enter(train.trainBodyRear, station.gameObject);
         Run(0.04f);
@@ -55,16 +58,17 @@ public class StationTests : GameTest
         Run(1);
         Assert.True(food.exitCollider[0].activeSelf);
         Assert.False(food.leftButton.collider2D.enabled);
+        Assert.False(UICamera.Notify(food.leftButton, "OnClick"));
         Run(1);
         Assert.True(food.leftButton.collider2D.enabled);
         Assert.Equal("Button Animation", food.rightButton.GetComponent<Animator>().playing);
-        for (int i = 0; i < 3; i++) { food.LeftButtonOnClick(); Run(0.6f); }
+        for (int i = 0; i < 3; i++) { Click(food.leftButton); Run(0.6f); }
         Transform rear = Find("RearCenter").transform;
         Assert.Equal(new[] { "FristFood_1", "FristFood_2", "FristFood_1" }, rear.Cast<Transform>().Select(t => t.name));
-        food.RightButtonOnPress();
+        UICamera.Notify(food.rightButton, "OnPress", true);
         Assert.Equal(new[] { "train-complete-alert", "food_right" }, Heard.Reverse().Take(2).Reverse());
         Run(2.1f);
-        food.RightButtonOffPress();
+        UICamera.Notify(food.rightButton, "OnPress", false);
         Run(1.5f);
         Assert.Equal(2, Find("MiddleCenter").transform.childCount);
         Enter(ring.gameObject, ring.limitTrigger);

@@ -87,7 +87,6 @@ namespace UnityEngine
         public Color startColor = Color.white;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
     }
 
     public class Animator : Behaviour

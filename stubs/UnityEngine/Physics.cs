@@ -46,7 +46,6 @@ namespace UnityEngine
         public Collision2D(Collider2D other) { collider = other; }
         public Collider2D collider { get; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public class SpringJoint2D : Behaviour { }
