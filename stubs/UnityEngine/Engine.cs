@@ -186,8 +186,9 @@ namespace UnityEngine
             if (!a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy || !a.enabled || !b.enabled) return;
             if (ignored.Contains((a, b)) || ignored.Contains((b, a))) return;
             bool trigger = a.isTrigger || b.isTrigger;
-            a.gameObject.SendMessage(trigger ? "OnTrigger" + phase + "2D" : "OnCollision" + phase + "2D", trigger ? b : (object)new Collision2D(b));
-            b.gameObject.SendMessage(trigger ? "OnTrigger" + phase + "2D" : "OnCollision" + phase + "2D", trigger ? a : (object)new Collision2D(a));
+            string message = (trigger ? "OnTrigger" : "OnCollision") + phase + "2D";
+            a.gameObject.SendMessage(message, trigger ? b : (object)new Collision2D(b));
+            b.gameObject.SendMessage(message, trigger ? a : (object)new Collision2D(a));
         }
     }
 }
