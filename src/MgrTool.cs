@@ -29,7 +29,9 @@ public class MgrTool : MonoBehaviour
 		float[] angles = { 10, -10, 0 };
 		for (int i = 0; i < angles.Length && go != null; i++)
 		{
-			TweenRotation.Begin(go, 0.08f, Quaternion.Euler(0, 0, angles[i]));
+			TweenRotation tween = TweenRotation.Begin(go, 0.08f, Quaternion.Euler(0, 0, angles[i]));
+			if (tween.from.z > 180) tween.from.z -= 360;
+			tween.to.z = angles[i];
 			yield return new WaitForSeconds(0.08f);
 		}
 	}

@@ -58,7 +58,12 @@ public class ScreenTests : GameTest
         Run(0.05f);
         Assert.True(home.button.GetComponent<TweenRotation>().enabled);
         Assert.False(home.button.GetComponent<TweenScale>().enabled);
-        Run(1.4f);
+        for (int frame = 0; frame < 15; frame++, Engine.Step())
+        {
+            float z = home.button.transform.localRotation.eulerAngles.z;
+            Assert.True(z < 10.01f || z > 349.99f, $"{z}");
+        }
+        Run(1.1f);
         Assert.Equal("Title", Application.loadedLevelName);
         Run(0.2f);
         Assert.Equal("SelectTrain", Application.loadedLevelName);
