@@ -42,6 +42,17 @@ public class MgrAudio : MonoBehaviour
 		multSource.PlayOneShot(Resources.Load<AudioClip>("Audio/" + name), volume);
 	}
 
+	/// <summary>
+	/// Stops every looping sound; one-shot sounds finish.
+	/// </summary>
+	public void StopLoops()
+	{
+		foreach (AudioSource source in sources.Values)
+		{
+			if (source.loop) source.Stop();
+		}
+	}
+
 	public void Stop(string name)
 	{
 		AudioSource source;

@@ -2,9 +2,9 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Loads levels after a delay. Fade types fade out first and fade in after, except
-/// LoadingCacheStreamFadeInAsync, whose scene fades itself in; streaming, loading screens and
-/// caching all come down to one synchronous load here.
+/// Loads levels after a delay, stopping the looping sounds of the scene left. Fade types fade out
+/// first and fade in after, except LoadingCacheStreamFadeInAsync, whose scene fades itself in;
+/// streaming, loading screens and caching all come down to one synchronous load here.
 /// </summary>
 public class MgrLevel : MonoBehaviour
 {
@@ -23,6 +23,7 @@ public class MgrLevel : MonoBehaviour
 			FadeScene.FadeOut(() => dark = true);
 			while (!dark) yield return null;
 		}
+		App.MgrAudio.StopLoops();
 		Application.LoadLevel(level);
 		if (fade && type != LoadType.LoadingCacheStreamFadeInAsync)
 		{
