@@ -236,6 +236,11 @@ public class GadgetTests : GameTest
         Run(0.6f);
         Assert.False(head.transform.FindChild("Cream").gameObject.activeSelf);
         Assert.False(head.transform.FindChild("Sweet").gameObject.activeSelf);
+        Enter(Tagged("TrainHeadCenter"), cake.gameObject);
+        Engine.Step();
+        Assert.Equal(1, head.transform.FindChild("Cream").GetComponent<SpriteRenderer>().color.a);
+        Run(1);
+        Assert.Equal(1, head.transform.FindChild("Cream").GetComponent<SpriteRenderer>().color.a);
     }
 
     [Fact]

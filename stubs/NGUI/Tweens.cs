@@ -22,11 +22,13 @@ public abstract class UITweener : MonoBehaviour
 
     void Update()
     {
+        float end = direction == Direction.Forward ? 1 : 0;
         factor = Mathf.Clamp01(factor + (int)direction * Time.deltaTime / Mathf.Clamp(duration, 1e-4f, float.MaxValue));
+        if (System.Math.Abs(end - factor) * duration <= 1e-4f) factor = end; // due within 1e-4 s, as the engine's clock counts
         float f = method == Method.EaseIn ? 1 - Mathf.Sin(0.5f * Mathf.PI * (1 - factor))
             : method == Method.EaseOut ? Mathf.Sin(0.5f * Mathf.PI * factor) : factor;
         OnUpdate(f);
-        if (factor == (direction == Direction.Forward ? 1 : 0)) enabled = false;
+        if (factor == end) enabled = false;
     }
 
     protected abstract void OnUpdate(float f);
