@@ -98,9 +98,13 @@ public class StationTests : GameTest
         Run(0.4f);
         Assert.Equal(4, ring.transform.position.y, 3);
         Assert.True(ring.GetComponent<Animator>().enabled);
+        UICamera.Notify(ring.gameObject, "OnDragOver");
+        UICamera.Notify(ring.gameObject, "OnDrag", new Vector2(0, -153.6f));
         Enter(ring.gameObject, ring.limitTrigger);
         Assert.True(ring.isLeave);
         Assert.False(ring.collider2D.enabled);
+        Assert.True(UICamera.Notify(ring.gameObject, "OnDragOut"));
+        Assert.Equal("train-steam", Heard.Last());
         Run(2.1f);
         Assert.Equal(10, ring.transform.position.y, 3);
         Assert.False(ring.isLeave);

@@ -23,12 +23,14 @@ public class UICamera : MonoBehaviour
     /// <summary>The object the current touch is over.</summary>
     public static GameObject currentObject;
 
-    /// <summary>The host's touch: sends an NGUI event (OnClick, OnPress, OnDrag, OnDragOver, OnDragOut) to an object
-    /// as a touch would, only where NGUI's ray can hit it: active, with an enabled Collider2D.</summary>
+    /// <summary>The host's touch: sends an NGUI event (OnClick, OnPress, OnDrag, OnDragOver, OnDragOut) to an active
+    /// object as a touch would. The events that find an object under the finger (OnPress(true), OnClick, OnDragOver)
+    /// need NGUI's ray to hit an enabled Collider2D; those of a touch under way go to the object it holds.</summary>
     public static bool Notify(GameObject go, string funcName, object obj = null)
     {
         Collider2D col = go.GetComponent<Collider2D>();
-        if (!go.activeInHierarchy || col == null || !col.enabled) return false;
+        bool held = funcName == "OnDrag" || funcName == "OnDragOut" || funcName == "OnPress" && Equals(obj, false);
+        if (!go.activeInHierarchy || !held && (col == null || !col.enabled)) return false;
         currentObject = go;
         go.SendMessage(funcName, obj);
         return true;
