@@ -42,7 +42,8 @@ public static class Build
 
     public static T With<T>(string name, Transform parent = null) where T : Component => Obj(name, parent).AddComponent<T>();
 
-    /// <summary>A player's train: TrainMove with its three bodies, centres of mass, wheels, smoke and brake sparks.</summary>
+    /// <summary>A player's train: TrainMove with its three bodies, centres of mass, wheels, smoke and brake sparks,
+    /// and the parts that the cake, mud and water tap look up on it.</summary>
     public static GameObject Train(string name)
     {
         GameObject root = Obj(name);
@@ -65,7 +66,31 @@ public static class Build
         train._smoke = With<ParticleSystem>("Smoke", train.trainBodyHead.transform);
         train._backSmoke = With<ParticleSystem>("BackSmoke", train.trainBodyRear.transform);
         train.brakeSpark = new[] { "BigBrake", "SmallBrake", "SmallBrake" }.Select(n => With<Animator>(n, ensemble)).ToArray();
+        GameObject[] cars = { train.trainBodyHead, train.trainBodyMiddle, train.trainBodyRear };
+        string[] places = { "Head", "Middle", "Rear" };
+        for (int i = 0; i < cars.Length; i++)
+        {
+            Trigger("Center", cars[i].transform, 0, 0, "Train" + places[i] + "Center");
+            GameObject spot = Trigger("CreamSpot", cars[i].transform, 0, 0.5f);
+            Sprite("Cream", spot.transform);
+            Sprite("Sweet", spot.transform);
+            spot.AddComponent<CreamManage>();
+        }
+        root.AddComponent<BodyFilthShow>()._stickFilth = cars.Select(car => Filth(car.transform)).ToArray();
+        Trigger("Rear", train.trainBodyRear.transform, -2, 0, "TrainRear");
         return root;
+    }
+
+    /// <summary>A car's mud: wheel and body filth that fade in and out, and the splashing particle.</summary>
+    static StickFilth Filth(Transform car)
+    {
+        StickFilth filth = Trigger("Filth", car, 0, -1).AddComponent<StickFilth>();
+        filth.wheelFilth = Sprite("WheelFilth", filth.transform);
+        filth.wheelFilth.AddComponent<Animator>();
+        filth.bodyFilth = Sprite("BodyFilth", filth.transform);
+        filth.bodyFilth.AddComponent<Animator>();
+        filth.filthParticle = Sprite("FilthParticle", filth.transform);
+        return filth;
     }
 
     static GameObject Wheel(Transform parent, float x)

@@ -141,22 +141,10 @@ public class GadgetTests : GameTest
         Assert.Equal(180, drop.rotationBar.transform.rotation.eulerAngles.z, 2);
     }
 
-    static StickFilth Filth(string name)
-    {
-        StickFilth filth = Build.Trigger(name).AddComponent<StickFilth>();
-        filth.wheelFilth = Build.Sprite("WheelFilth", filth.transform);
-        filth.wheelFilth.AddComponent<Animator>();
-        filth.bodyFilth = Build.Sprite("BodyFilth", filth.transform);
-        filth.bodyFilth.AddComponent<Animator>();
-        filth.filthParticle = Build.Sprite("FilthParticle", filth.transform);
-        return filth;
-    }
-
     [Fact]
     public void MudTintsTheWheelsTheBodyOnceBothTouchAndWaterWashesItOff()
     {
-        BodyFilthShow body = Build.With<BodyFilthShow>("Body");
-        body._stickFilth = new[] { Filth("Front"), Filth("Middle"), Filth("Rear") };
+        BodyFilthShow body = Level().GetComponent<BodyFilthShow>();
         GameObject soil = Tagged("Soil");
         Color mud = new Color(0.4f, 0.3f, 0.2f, 1);
         soil.AddComponent<Water>()._Color = mud;
@@ -202,19 +190,12 @@ public class GadgetTests : GameTest
         Assert.False(bridge.isBack);
     }
 
-    static CreamManage Cream(GameObject body)
-    {
-        GameObject spot = Build.Trigger("CreamSpot", body.transform);
-        Build.Sprite("Cream", spot.transform);
-        Build.Sprite("Sweet", spot.transform);
-        return spot.AddComponent<CreamManage>();
-    }
-
     [Fact]
     public void CakeCreamsTheCarThatHitsItAndWaterWashesTheCreamOff()
     {
         TrainMove train = Level();
-        CreamManage head = Cream(train.trainBodyHead), middle = Cream(train.trainBodyMiddle);
+        CreamManage head = train.trainBodyHead.GetComponentInChildren<CreamManage>(), middle = train.trainBodyMiddle.GetComponentInChildren<CreamManage>();
+        GameObject headCenter = train.trainBodyHead.transform.FindChild("Center").gameObject;
         CakeManage cake = Build.Trigger("Cake").AddComponent<CakeManage>();
         cake._cakeKind = CakeManage.CakeKind.PinkCake;
         cake.gameObject.AddComponent<Animator>();
@@ -222,7 +203,7 @@ public class GadgetTests : GameTest
         cake._rightParticleSystem = Build.With<ParticleSystem>("RightSplash");
         Run(0.04f);
         Enter(train.trainBodyHead, cake.gameObject);
-        Enter(Tagged("TrainHeadCenter"), cake.gameObject);
+        Enter(headCenter, cake.gameObject);
         Assert.True(head.transform.FindChild("Cream").gameObject.activeSelf);
         Assert.True(head.transform.FindChild("Sweet").gameObject.activeSelf);
         Assert.False(middle.transform.FindChild("Cream").gameObject.activeSelf);
@@ -236,7 +217,7 @@ public class GadgetTests : GameTest
         Run(0.6f);
         Assert.False(head.transform.FindChild("Cream").gameObject.activeSelf);
         Assert.False(head.transform.FindChild("Sweet").gameObject.activeSelf);
-        Enter(Tagged("TrainHeadCenter"), cake.gameObject);
+        Enter(headCenter, cake.gameObject);
         Engine.Step();
         Assert.Equal(1, head.transform.FindChild("Cream").GetComponent<SpriteRenderer>().color.a);
         Run(1);
