@@ -27,9 +27,9 @@ public class CrushedStonesEffect : MonoBehaviour {
 		}
 
 		_tween = GetComponent<TweenRotation>();
-		// The rotation z of a quaternion serves as the base angle, and the tween shakes it by 10.
-		_tween.from = new Vector3(0,0,gameObject.transform.rotation.z);
-		_tween.to = new Vector3(0,0,gameObject.transform.rotation.z+10);
+		// The rock's placed z angle serves as the base angle, and the tween shakes it by 10.
+		_tween.from = new Vector3(0,0,gameObject.transform.localRotation.eulerAngles.z);
+		_tween.to = new Vector3(0,0,gameObject.transform.localRotation.eulerAngles.z+10);
 		_tween.enabled = false;
 
 		trainWheel = GameObject.FindGameObjectsWithTag("Wheel");

@@ -34,8 +34,7 @@ public class GroundColor : MonoBehaviour
 		for (int i = 0; i < childFerr2DT_PathTerrain.Length; i ++) 
 		{
 			childFerr2DT_PathTerrain[i].vertexColor = new Color(0.5f,0.5f,0.5f,1f);
-			// The terrain mesh is rebuilt so the new vertex colour shows; unlock sets the colour
-			// without a rebuild.
+			// The terrain mesh is rebuilt so the new vertex colour shows.
 			childFerr2DT_PathTerrain[i].RecreatePath(true);
 		}
 
@@ -56,6 +55,7 @@ public class GroundColor : MonoBehaviour
 		for (int i = 0; i < childFerr2DT_PathTerrain.Length; i ++) 
 		{
 			childFerr2DT_PathTerrain[i].vertexColor = new Color(1f,1f,1f,1f);
+			childFerr2DT_PathTerrain[i].RecreatePath(true);
 		}
 
 		for (int i = 0; i < trainParticleSystem.Length; i ++) 

@@ -76,6 +76,7 @@ public class LogoTrainManage : MonoBehaviour
 		{
 			// Negative x makes the train move leftward.
 			Wheels[i].rigidbody2D.velocity = new Vector2(-speed,Wheels[i].rigidbody2D.velocity.y );
+			Wheels[i].rigidbody2D.fixedAngle = false;
 		}
 	}
 	
@@ -83,8 +84,7 @@ public class LogoTrainManage : MonoBehaviour
 	{
 		for(int i = 0; i <= Wheels.Length -1; i ++)
 		{
-			// Fixing wheel rotation brakes the train; nothing in this class clears the flag when
-			// the state returns to Move.
+			// Fixing wheel rotation brakes the train; PCControlMove frees the wheels again.
 			Wheels[i].rigidbody2D.fixedAngle = true;
 		}
 	}

@@ -33,6 +33,7 @@ public class SelectTrainMove : MonoBehaviour
             BrakeParticle();
             isBrake = false;
         }
+        else if (!stopMove) isBrake = true;
         TrainParticle();
     }
 

@@ -56,15 +56,15 @@ public class SmallMonsterManage : MonoBehaviour {
 	void Update () {
 
         //消除可能带来的旋转角度
-        transform.localRotation=new Quaternion(0,0,0,0);
+        transform.localRotation=Quaternion.identity;
        
 		if(_mosterPosition==MonsterPosition.OnStation)
 		{
 			if(this._smallMonsterStation.monsterCan)
 			{
 				anim.SetBool("isHappy", true);
-				// Update keeps starting this coroutine every frame until it clears monsterCan 2 s
-				// later, so several copies can run at once.
+				// Update keeps starting this coroutine every frame until the first copy clears
+				// monsterCan 2 s later and stops the others.
 				StartCoroutine("SmallMonsterColliderTrue");
 			}
 			if(this._smallMonsterStation.monsterCannot)
@@ -86,8 +86,10 @@ public class SmallMonsterManage : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(2.0f);
 		monster.collider2D.enabled = true;		
-		// Clearing the flag stops Update from starting the coroutine again.
+		// Clearing the flag stops Update from starting the coroutine again, and the copies it
+		// started meanwhile are stopped, so none turns the collider on during a jump.
 		this._smallMonsterStation.monsterCan = false;
+		StopCoroutine("SmallMonsterColliderTrue");
 	}
 	/// <summary>
     /// 小怪物离开小火车之后消失Collider为 False 

@@ -4,6 +4,7 @@ public class TrainInPuddleSpeed : MonoBehaviour {
 
     private TrainMove _trainMove;
     private bool addDragForce;
+    private float frontMaxSpeed, backMaxSpeed;
     void Update()
     {
         // Braking force is pushed every frame until the head's x speed drops to 4, then it stops
@@ -28,8 +29,9 @@ public class TrainInPuddleSpeed : MonoBehaviour {
         {
             _trainMove = SceneManage._instance.m_Train.GetComponent<TrainMove>();
             addDragForce = true;
-            // Both caps are set to 4 on entry and exit alike, so the cap stays at 4 after leaving
-            // the mud.
+            // Both caps are 4 in the mud and get back the values they had on entry once it is left.
+            frontMaxSpeed = _trainMove.frontMaxSpeed;
+            backMaxSpeed = _trainMove.backMaxSpeed;
             _trainMove.frontMaxSpeed = 4;
             _trainMove.backMaxSpeed = 4;
         }
@@ -39,8 +41,8 @@ public class TrainInPuddleSpeed : MonoBehaviour {
     {
         if (col.tag == "Soil")
         {
-            _trainMove.backMaxSpeed = 4;
-            _trainMove.frontMaxSpeed = 4;
+            _trainMove.backMaxSpeed = backMaxSpeed;
+            _trainMove.frontMaxSpeed = frontMaxSpeed;
         }
     }
 }

@@ -125,12 +125,15 @@ public class TrainTests : GameTest
 
         TrainInPuddleSpeed puddle = Build.Trigger("Sensor").AddComponent<TrainInPuddleSpeed>();
         SetSpeed(8);
-        Enter(puddle.gameObject, Build.Trigger("Puddle", tag: "Soil"));
+        GameObject mud = Build.Trigger("Puddle", tag: "Soil");
+        Enter(puddle.gameObject, mud);
         Assert.Equal(4, train.backMaxSpeed);
         Run(1);
         Assert.InRange(Speed, 3.7f, 4);
         Run(0.2f);
         Assert.InRange(Speed, 3.7f, 4);
+        Engine.Exit(puddle.collider2D, mud.collider2D);
+        Assert.Equal((6, 5), (train.frontMaxSpeed, train.backMaxSpeed));
 
         OriginStation origin = Build.Trigger("Origin").AddComponent<OriginStation>();
         Enter(train.trainBodyRear, origin.gameObject);
