@@ -16,7 +16,6 @@ public class MonsterOnTrain : MonoBehaviour
 	}
 
 	void IDOrde (){
-		parentChild = new SmallMonsterManage[transform.childCount];
 		// Re-queried every frame, so reparented monsters are picked up at once.
 		parentChild =  transform.GetComponentsInChildren<SmallMonsterManage>();
 		if (parentChild.Length != 0){

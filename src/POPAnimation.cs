@@ -8,7 +8,7 @@ public class POPAnimation : MonoBehaviour
 	void Start ()
 	{
 		anim = GetComponent<Animator> ();
-		Invoke ("DrawAnimation", (float)time);
+		Invoke ("DrawAnimation", time);
 	}
 
 	void DrawAnimation ()

@@ -21,7 +21,7 @@ public class POPspawn : MonoBehaviour
 		GameObject Pop_go = (GameObject)Instantiate (POP, transform.position, transform.rotation);
 		Pop_go.GetComponent<POPAnimation> ().time = exitTime;
 		size = UnityEngine.Random.Range (minSiz, maxSiz);
-		Pop_go.transform.localScale = new Vector3 ((float)size * 0.1f, (float)size * 0.1f, 1f);
+		Pop_go.transform.localScale = new Vector3 (size * 0.1f, size * 0.1f, 1f);
 		Pop_go.rigidbody2D.AddForce (new Vector2 (-Random.Range(10, 13) * 10, Random.Range(minForce, maxForce) * 10));
 		Pop_go.transform.parent = transform;
 	}

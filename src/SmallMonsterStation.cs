@@ -71,11 +71,9 @@ public class SmallMonsterStation : MonoBehaviour {
 				_arry.Add(monsterTransform[i]);
 			}
 		}
-		Transform[] _tform = new Transform[_arry.Count];
-		_tform = (Transform[])_arry.ToArray(typeof(Transform));//ganrantee not monsretransform.length=0;
+		Transform[] _tform = (Transform[])_arry.ToArray(typeof(Transform));//ganrantee not monsretransform.length=0;
 		if (_tform.Length <= 0)
 		{
-			_tform = new Transform[monsterTransform.Length];
 			_tform = monsterTransform;
 		}
 		assignTransform = _tform[Random.Range(0,_tform.Length)];
