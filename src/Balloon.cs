@@ -9,8 +9,8 @@ public class Balloon : MonoBehaviour {
 	/// <summary>
 	/// Sign flags that flip each call, so the balloon drifts back and forth instead of flying off.
 	/// </summary>
-	int i = 1;
-	int j = 1;
+	int rightSign = 1;
+	int upSign = 1;
 	
 	void Start () {
 		anim = GetComponent<Animator>();
@@ -29,20 +29,20 @@ public class Balloon : MonoBehaviour {
 	}
 	
 	void BallonRight(){
-		if( i > 0 ){
-			i = -1;
+		if( rightSign > 0 ){
+			rightSign = -1;
 		}else{
-			i = 1;
+			rightSign = 1;
 		}
-		rigidbody2D.AddRelativeForce(Vector2.right*20f*i);
+		rigidbody2D.AddRelativeForce(Vector2.right*20f*rightSign);
 	}
 	void BallonUp(){
-		if(j > 0){
-			j = -1;
+		if(upSign > 0){
+			upSign = -1;
 		}else{
-			j = 1;
+			upSign = 1;
 		}
-		rigidbody2D.AddRelativeForce(Vector2.up*30f*j);
+		rigidbody2D.AddRelativeForce(Vector2.up*30f*upSign);
 	}
 	private void OnClickBallon(){
 		anim.SetBool("isBreak",true);

@@ -13,7 +13,7 @@ public class CrushedStonesEffect : MonoBehaviour {
 
 	float existTime = 0.5f;
 	private float myGravityScale = 1.5f;
-	private float a = 1f;
+	private float alpha = 1f;
 	// Use this for initialization
 	void Start () {
 		// Rock and stones stay kinematic until DropStones, so they hang in place.
@@ -71,15 +71,15 @@ public class CrushedStonesEffect : MonoBehaviour {
 	IEnumerator DestoryTones()
 	{
 		yield return new WaitForSeconds(existTime);
-		a-=(Time.deltaTime);
-		if(a<=0)
+		alpha-=(Time.deltaTime);
+		if(alpha<=0)
 		{
 			Destroy(gameObject);
 		}
 		for(int j=0;j<stone.Length;j++){
-			_spriteRenderer[j].color =new Color(_spriteRenderer[j].color.r, _spriteRenderer[j].color.g, _spriteRenderer[j].color.b, a);
+			_spriteRenderer[j].color =new Color(_spriteRenderer[j].color.r, _spriteRenderer[j].color.g, _spriteRenderer[j].color.b, alpha);
 			// Stones shrink with alpha, so they fade and shrink to nothing together.
-			stone[j].transform.localScale = new Vector3(a,a,a);
+			stone[j].transform.localScale = new Vector3(alpha,alpha,alpha);
 		}
 	}
 

@@ -100,19 +100,19 @@ public class SelectTrain : MonoBehaviour
             // Only the first extra train slides in when locking; the others stay greyed in place.
             train[0].GetComponent<TweenPosition>().PlayForward();
             // Index 0 is skipped, so train[0] keeps its colour while the rest go grey.
-            for (int day = 1; day < train.Length; day++)
+            for (int i = 1; i < train.Length; i++)
             {
-                train[day].GetComponent<SpriteRenderer>().color = colorGray;
+                train[i].GetComponent<SpriteRenderer>().color = colorGray;
             }
             // Particle 0 belongs to the blue train, which is never locked, so its smoke colour is
             // left alone.
-            for (int day = 1; day < _particle.Length; day++)
+            for (int i = 1; i < _particle.Length; i++)
             {
-                _particle[day].startColor = colorGray;
+                _particle[i].startColor = colorGray;
             }
-            for (int ti = 0; ti < m_Lock.Length; ti++)
+            for (int i = 0; i < m_Lock.Length; i++)
             {
-                m_Lock[ti].SetActive(true);
+                m_Lock[i].SetActive(true);
             }
         }
         else
@@ -120,18 +120,18 @@ public class SelectTrain : MonoBehaviour
             redTrain.GetComponent<SpriteRenderer>().color = colorWhite;
             orangeTrain.GetComponent<SpriteRenderer>().color = colorWhite;
             greenTrain.GetComponent<SpriteRenderer>().color = colorWhite;
-            for (int ti = 0; ti < train.Length; ti++)
+            for (int i = 0; i < train.Length; i++)
             {
-                train[ti].GetComponent<SpriteRenderer>().color = colorWhite;
-                train[ti].GetComponent<TweenPosition>().PlayForward();
+                train[i].GetComponent<SpriteRenderer>().color = colorWhite;
+                train[i].GetComponent<TweenPosition>().PlayForward();
             }
-            for (int day = 1; day < _particle.Length; day++)
+            for (int i = 1; i < _particle.Length; i++)
             {
-                _particle[day].startColor = colorWhite;
+                _particle[i].startColor = colorWhite;
             }
-            for (int ti = 0; ti < m_Lock.Length; ti++)
+            for (int i = 0; i < m_Lock.Length; i++)
             {
-                m_Lock[ti].SetActive(false);
+                m_Lock[i].SetActive(false);
             }
         }
 

@@ -12,7 +12,7 @@ public class SpeedUpRail : MonoBehaviour {
 
     public float time = 0.5f;
 
-    private int i = 1;
+    private int shownSign = 1;
 
 	// Use this for initialization
 	void Start () {
@@ -28,18 +28,18 @@ public class SpeedUpRail : MonoBehaviour {
 
     void Change()
     {
-        // The sign of i records which object is showing; each call flips it so the two objects
+        // shownSign records which object is showing; each call flips it so the two objects
         // alternate.
-        if (i > 0)
+        if (shownSign > 0)
         {
-            i = -1;
+            shownSign = -1;
             firstObj.SetActive(true);
             secondObj.SetActive(false);
         }
 
         else
         {
-            i = 1;
+            shownSign = 1;
             firstObj.SetActive(false);
             secondObj.SetActive(true);
         }
