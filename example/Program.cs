@@ -35,7 +35,7 @@ public static class Round
         TrainMove train = SceneManage._instance.m_Train.GetComponent<TrainMove>();
         GameObject terrain = GameObject.Find("Terrain");
         Engine.Enter(train.Wheels[1].collider2D, terrain.collider2D);
-        Frames(0.02f);
+        Frames(Engine.FrameTime);
         UICamera.currentObject = terrain;
         train.SendMessage("OnLongPress", new LongPressGesture { Position = new Vector2(Screen.width * 0.75f, Screen.height * 0.5f) });
         foreach (string trigger in new[] { "TerminalLeft", "TerminalMiddle", "TerminalRight" })

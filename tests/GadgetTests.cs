@@ -231,7 +231,7 @@ public class GadgetTests : GameTest
         Run(1);
         Assert.InRange(cloud.transform.localPosition.x, 0.28f, 0.31f);
         cloud.transform.localPosition = new Vector3(20, 1, 0);
-        Run(0.02f);
+        Run(Engine.FrameTime);
         Assert.Equal(-20, cloud.transform.localPosition.x);
     }
 
@@ -292,7 +292,7 @@ public class GadgetTests : GameTest
         Enter(sweet.gameObject, terrain);
         Enter(other.gameObject, terrain);
         Enter(left.gameObject, Build.Trigger("FoodLimit"));
-        Run(0.02f);
+        Run(Engine.FrameTime);
         Assert.True(left == null);
         Run(3);
         Assert.True(other == null);

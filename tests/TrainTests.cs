@@ -32,7 +32,7 @@ public class TrainTests : GameTest
         Assert.Equal(10, train._smoke.emissionRate);
         Assert.Equal(7, train._smoke.startSpeed);
         FingerUp();
-        Run(0.02f);
+        Run(Engine.FrameTime);
         Assert.Equal(0, train.driveAcceleration);
         SetSpeed(3);
         Run(0.04f);
@@ -89,7 +89,7 @@ public class TrainTests : GameTest
         SetSpeed(9);
         Run(0.04f);
         Enter(train.Wheels[1], Build.Trigger("Mud", tag: "Soil"));
-        Run(0.02f);
+        Run(Engine.FrameTime);
         Assert.Equal(4, train.frontMaxSpeed);
         Assert.True(Speed < 0);
     }
@@ -105,11 +105,11 @@ public class TrainTests : GameTest
         Run(0.04f);
         Assert.Equal(new Vector3(6, 3, 0), cam.transform.position);
         cam.target.position = new Vector3(100, -30, 0);
-        Run(0.02f);
+        Run(Engine.FrameTime);
         Assert.Equal(new Vector3(50, -10, 0), cam.transform.position);
         cam.isFollow = false;
         cam.transform.position = new Vector3(-5, 20, 0);
-        Run(0.02f);
+        Run(Engine.FrameTime);
         Assert.Equal(new Vector3(0, 10, 0), cam.transform.position);
     }
 
